@@ -13,6 +13,7 @@ using Microsoft.Win32;
 using System.Windows.Forms;
 using PelriRia.HTMLHelp;
 using PelriRia.Tools;
+using Office = Microsoft.Office.Core;
 namespace PelriRia.TablesMaster
 {
     /// <summary> Класс-обертка, предназначенный для работы с пользовательским интерфейсом приложения в Excel 2000/2003.

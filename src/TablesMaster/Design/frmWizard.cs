@@ -578,7 +578,7 @@ namespace PelriRia.TablesMaster.Design
 				case wizardcase.SPLIT:
 					op = new Split();
 					parameters = new SplitParams();
-					(parameters as SplitParams).Method = radioSplitCol.Checked ? SplitParams.process_method.BY_COLUMN : SplitParams.process_method.BY_ROWS;
+					(parameters as SplitParams).Method = radioSplitCol.Checked ? SplitParams.process_method.SPLIT_COLUMNS : SplitParams.process_method.SPLIT_ROWS;
 					(parameters as SplitParams).Header = rangeTable1.FirstRow;
 					(parameters as SplitParams).KeepHeader = this.chkKeepHeader.Checked;
 					(parameters as SplitParams).Rows = this.radioSplitRows.Checked ? Convert.ToInt32(this.txtRowsCount.Text) : 0;
