@@ -166,6 +166,7 @@ namespace PelriRia.TablesMaster
                 settings.Culture = CultureInfo.CreateSpecificCulture(tag);
                 settings.save();
                 settings.Culture = current_culture;
+                Connect.Invalidate();
 
                 MessageBox.Show(Properties.Resources.LangChange, Properties.Resources.ProductShortName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }

@@ -82,6 +82,15 @@ namespace PelriRia.TablesMaster
                 this.addInInstance = addInInst;
                 
                 SetLanguage();
+                CheckRegistration();
+                if (get_version() < 12)
+                {
+                    bar = new toolbar();
+                    bar.create_toolbar();
+                    bar.load_position();
+                }
+                appExcel.WorkbookActivate += dl;
+                appExcel.WorkbookDeactivate += dm;
 
                 // A WOLicenseException from here or earlier unloads the add-in silently; any other
                 // error is only shown.
@@ -146,7 +155,7 @@ namespace PelriRia.TablesMaster
             {
                 foreach(Office.COMAddIn item in appExcel.COMAddIns)
                 {
-                    if (String.Compare(item.ProgId, "PelriRia.TablesMaster.Connect", 
+                    if (String.Compare(item.ProgId, "TablesMaster.Connect", 
                         StringComparison.OrdinalIgnoreCase) == 0)
                     {
                         item.Connect = false;

@@ -148,6 +148,45 @@ namespace PelriRia.TablesMaster
     	#endregion
 
     	#region Функции создания панели инструментов
+    	/// <summary> Создает панель инструментов: кнопку мастера и меню справки с меню языков.
+    	/// </summary>
+		public void create_toolbar()
+		{
+			m_bar = Connect.get_application().CommandBars.Add(Properties.Resources.ProductShortName,
+				Office.MsoBarPosition.msoBarTop, false, true);
+			m_btn_wizard = create_button(m_bar, Office.MsoButtonStyle.msoButtonIconAndCaption, true, Properties.Resources.ProductShortName,
+				Properties.Resources.ScreenTip, picture(Properties.Resources.ProductIcon), null, true, false);
+			m_btn_wizard.Click += wizard_click;
+			m_bar_help = create_menu(m_bar, Properties.Resources.CmdBarHelp, Properties.Resources.CmdBarHelpDesc, true, true, true);
+			m_btn_help = create_button(m_bar_help, Office.MsoButtonStyle.msoButtonIconAndCaption, true, Properties.Resources.CmdBarBtnHelp,
+				Properties.Resources.CmdBarBtnHelp, picture(Properties.Resources.HelpIcon), null, true, false);
+			m_btn_help.Click += help_click;
+			m_btn_register = create_button(m_bar_help, Office.MsoButtonStyle.msoButtonIconAndCaption, !Connect.is_registered(), Properties.Resources.CmdBarRegister,
+				Properties.Resources.CmdBarRegister, picture(Properties.Resources.RegisterIcon), null, true, true);
+			m_btn_register.Click += register_click;
+			m_btn_license = create_button(m_bar_help, Office.MsoButtonStyle.msoButtonIconAndCaption, true, Properties.Resources.CmdBarLicense,
+				Properties.Resources.CmdBarLicense, picture(Properties.Resources.LicenseIcon), null, true, false);
+			m_btn_license.Click += license_click;
+			m_btn_homepage = create_button(m_bar_help, Office.MsoButtonStyle.msoButtonIconAndCaption, true, Properties.Resources.CmdBarHomepage,
+				Properties.Resources.CmdBarHomepage, picture(Properties.Resources.InetPageIcon), null, true, false);
+			m_btn_homepage.Click += homepage_click;
+			m_bar_langs = create_menu(m_bar_help, Properties.Resources.CmdBarLang, Properties.Resources.CmdBarLangDesc, true, true, true);
+			m_btn_en = create_button(m_bar_langs, Office.MsoButtonStyle.msoButtonCaption, true, Properties.Resources.CmdBarLangEn,
+				Properties.Resources.CmdBarLangEn, null, null, true, false);
+			m_btn_en.Tag = "tte_en";
+			m_btn_en.Click += lang_en_click;
+			m_btn_ru = create_button(m_bar_langs, Office.MsoButtonStyle.msoButtonCaption, true, Properties.Resources.CmdBarLangRu,
+				Properties.Resources.CmdBarLangRu, null, null, true, false);
+			m_btn_ru.Tag = "tte_ru";
+			m_btn_ru.Click += lang_ru_click;
+			m_btn_about = create_button(m_bar_help, Office.MsoButtonStyle.msoButtonIconAndCaption, true, Properties.Resources.CmdBarAbout,
+				Properties.Resources.CmdBarAbout, picture(Properties.Resources.ProductIcon), null, true, true);
+			m_btn_about.Click += about_click;
+		}
+		private static stdole.IPictureDisp picture(System.Drawing.Icon icon)
+		{
+			return CustomAxHost.GetIPictureDispFromImage(icon.ToBitmap());
+		}
     	/// <summary> Создает меню на панели инструментов.
     	/// </summary>
     	/// <param name="bar">Панель инструментов, на которой создается меню.</param>

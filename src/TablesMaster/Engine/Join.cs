@@ -55,9 +55,7 @@ namespace PelriRia.TablesMaster.Engine
             int cols2 = rangeTable2.Columns.Count - 1;
             int rows2 = rangeTable2.Rows.Count;
 
-            // The same variable receives both out values, so only the second assignment to
-            // delete_worksheet survives.
-            Excel.Range result = saved_range = ActionPlacement.get_place(place, cols1 + cols2, rows1 + rows2, out delete_worksheet, out delete_worksheet);
+            Excel.Range result = saved_range = ActionPlacement.get_place(place, cols1 + cols2, rows1 + rows2, out delete_workbook, out delete_worksheet);
 
             string place_name;
             switch (place)
