@@ -74,9 +74,9 @@ namespace PelriRia.TablesMaster.Engine {
 			bool da = app.DisplayAlerts;
 			app.DisplayAlerts = false;
 			if(delete_worksheet)
-				((Excel.Worksheet)saved_range.Worksheet).Delete();
+				((Excel.Worksheet)range.Worksheet).Delete();
 			if(delete_workbook)
-				((saved_range.Worksheet as Excel.Worksheet).Parent as Excel.Workbook).Close(false, false, Type.Missing);
+				((range.Worksheet as Excel.Worksheet).Parent as Excel.Workbook).Close(false, false, Type.Missing);
 			app.DisplayAlerts = da;
 		}
 
