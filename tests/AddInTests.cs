@@ -1,0 +1,70 @@
+using System.Linq;
+using Microsoft.Office.Core;
+using PelriRia.TablesMaster.Utils;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace PelriRia.TablesMaster.Tests
+{
+    public class AddInTests
+    {
+        static readonly Connect connect = Host.Connect;
+
+        [Fact]
+        public void RefusedLicenceShowsTheStartWizardUnloadsAndGivesNoRibbon()
+        {
+            Assert.True(Host.Screens > 0);
+            Assert.False(Host.AddIn.Connect);
+            Assert.Equal(string.Empty, connect.GetCustomUI("Microsoft.Excel.Workbook"));
+        }
+
+        [Fact]
+        public void HelpAndLicenceAskForTheirTopics()
+        {
+            connect.OnHelp(new RibbonControl("help"));
+            Assert.Equal(101, PelriRia.HTMLHelp.Helper.LastTopic);
+            connect.OnLicense(new RibbonControl("license"));
+            Assert.Equal(102, PelriRia.HTMLHelp.Helper.LastTopic);
+        }
+
+        [Fact]
+        public void LanguageSwitchSavesTheCultureAndInvalidatesTheRibbon()
+        {
+            RibbonUI ribbon = new RibbonUI();
+            connect.Ribbon_OnLoad(ribbon);
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en");
+            try
+            {
+                Host.CloseScreens(() => connect.OnRu(new RibbonControl("ru")));
+                Assert.Equal("ru", new UserSettings().Culture.TwoLetterISOLanguageName);
+                Assert.Equal(1, ribbon.Invalidations);
+            }
+            finally
+            {
+                UserSettings settings = Connect.get_settings();
+                settings.Culture = System.Globalization.CultureInfo.CreateSpecificCulture("en");
+                settings.save();
+            }
+        }
+
+        [Fact]
+        public void CommandBarForOldHostsHoldsTheButtons()
+        {
+            toolbar bar = new toolbar();
+            bar.create_toolbar();
+            CommandBar made = Host.App.CommandBars.Cast<CommandBar>().Last();
+            CommandBarPopup help = made.Controls.Cast<CommandBarControl>().OfType<CommandBarPopup>().Single();
+            Assert.Equal(Properties.Resources.ProductShortName, made.Controls.Cast<CommandBarControl>().First().Caption);
+            Assert.Equal(6, help.Controls.Count);
+            ((CommandBarButton)help.Controls.Cast<CommandBarControl>().First()).Execute();
+            Assert.Equal(101, PelriRia.HTMLHelp.Helper.LastTopic);
+            bar.destroy_toolbar();
+        }
+
+        [Fact]
+        public void Crc32OfTheCheckString()
+        {
+            Assert.Equal(0xCBF43926u, CRC32.CRC32x(0, System.Text.Encoding.ASCII.GetBytes("123456789")));
+        }
+    }
+}

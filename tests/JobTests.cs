@@ -1,0 +1,105 @@
+using System.Linq;
+using PelriRia.TablesMaster.Engine;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace PelriRia.TablesMaster.Tests
+{
+    public class JobTests
+    {
+        static readonly Connect connect = Host.Connect;
+        static readonly Design.ProgressBar progress = new Design.ProgressBar(new System.Windows.Forms.Form(), new System.Windows.Forms.ProgressBar());
+
+        static Excel.Worksheet Sales()
+        {
+            return Host.Sheet(new object[] { "Region", "Month", "Sales" }, new object[] { "North", "Jan", 10.0 },
+                new object[] { "South", "Jan", 20.0 }, new object[] { "North", "Feb", 30.0 });
+        }
+
+        static Excel.Worksheet Last(Excel.Workbook book)
+        {
+            return (Excel.Worksheet)book.Worksheets[book.Worksheets.Count];
+        }
+
+        [Fact]
+        public void Join()
+        {
+            Excel.Worksheet sheet = Sales();
+            ((Excel.Range)sheet.Cells[1, 5]).Value2 = "Region";
+            ((Excel.Range)sheet.Cells[1, 6]).Value2 = "Manager";
+            ((Excel.Range)sheet.Cells[2, 5]).Value2 = "North";
+            ((Excel.Range)sheet.Cells[2, 6]).Value2 = "Ann";
+            JoinParams p = new JoinParams { Header1 = true, Header2 = true, Table2 = sheet.get_Range("E1", "F2"), MatchTable1 = true, MatchTable2 = true };
+            p.SetColumns(1);
+            p.Columns.table1[0] = 1;
+            p.Columns.table2[0] = 1;
+            p.ColumnsTable1 = new[] { 1, 2, 3 };
+            p.ColumnsTable2 = new[] { 2 };
+            new Join().run(sheet.get_Range("A1", "C4"), progress, placement.NEWSHEET, p);
+            // Each row of the second table joins one row of the first, in row order.
+            Assert.Equal("Region,Month,Sales,Manager/North,Jan,10,Ann", Host.Cells(Last(sheet.Parent as Excel.Workbook)));
+        }
+
+        [Fact]
+        public void SplitIntoRowBlocks()
+        {
+            Excel.Worksheet sheet = Sales();
+            SplitParams p = new SplitParams { Method = SplitParams.process_method.SPLIT_ROWS, Rows = 2, Header = true, KeepHeader = true };
+            new Split().run(sheet.get_Range("A1", "C4"), progress, placement.NEWSHEET, p);
+            Excel.Workbook book = (Excel.Workbook)sheet.Parent;
+            Assert.Equal("Region,Month,Sales/North,Jan,10/South,Jan,20/North,Feb,30 ; Region,Month,Sales/North,Jan,10/South,Jan,20 ; Region,Month,Sales/North,Feb,30",
+                string.Join(" ; ", book.Worksheets.Cast<Excel.Worksheet>().Select(Host.Cells)));
+        }
+
+        [Fact]
+        public void SplitByValuesIntoNewBooksAndUndo()
+        {
+            Excel.Worksheet sheet = Sales();
+            int books = Host.App.Workbooks.Count;
+            SplitParams p = new SplitParams { Method = SplitParams.process_method.SPLIT_COLUMNS, Column = new[] { 1 }, Header = true, NamedPages = true };
+            Split split = new Split();
+            split.run(sheet.get_Range("A1", "C4"), progress, placement.NEWBOOK, p);
+            Assert.Equal("Region,Month,Sales/North,Jan,10/North,Feb,30 ; Region,Month,Sales/South,Jan,20", string.Join(" ; ", Host.App.Workbooks.Cast<Excel.Workbook>().Skip(books).Select(b => Host.Cells(Last(b)))));
+            split.undo();
+            Assert.Equal(books, Host.App.Workbooks.Count);
+        }
+
+        [Fact]
+        public void TransformUnpivotsChosenColumns()
+        {
+            Excel.Worksheet sheet = Host.Sheet(new object[] { "Region", "Jan", "Feb" }, new object[] { "North", 1.0, 2.0 });
+            TransformParams p = new TransformParams { Columns = new[] { 2, 3 }, InsertPosition = 2 };
+            new Transform().run(sheet.get_Range("A1", "C2"), progress, placement.NEWSHEET, p);
+            Assert.Equal("Region,,/North,Jan,1/North,Feb,2", Host.Cells(Last((Excel.Workbook)sheet.Parent)));
+        }
+
+        [Fact]
+        public void PlacedUnderTheUsedRangeAndUndone()
+        {
+            Excel.Worksheet sheet = Host.Sheet(new object[] { "Region", "Jan", "Feb" }, new object[] { "North", 1.0, 2.0 });
+            Transform transform = new Transform();
+            transform.run(sheet.get_Range("A1", "C2"), progress, placement.EACHPLACE, new TransformParams { Columns = new[] { 2, 3 }, InsertPosition = 2 });
+            Assert.NotEqual("Region,Jan,Feb/North,1,2", Host.Cells(sheet));
+            transform.undo();
+            Assert.Equal("Region,Jan,Feb/North,1,2", Host.Cells(sheet));
+            Assert.Equal(1, ((Excel.Workbook)sheet.Parent).Worksheets.Count);
+        }
+
+        [Fact]
+        public void NewSheetUndoDeletesTheSheet()
+        {
+            Excel.Worksheet sheet = Sales();
+            Join join = new Join();
+            JoinParams p = new JoinParams { Header1 = true, Header2 = true, Table2 = sheet.get_Range("A1", "C4") };
+            p.SetColumns(1);
+            p.Columns.table1[0] = 1;
+            p.Columns.table2[0] = 1;
+            p.ColumnsTable1 = new[] { 1 };
+            p.ColumnsTable2 = new[] { 3 };
+            join.run(sheet.get_Range("A1", "C4"), progress, placement.NEWSHEET, p);
+            Assert.Equal(2, ((Excel.Workbook)sheet.Parent).Worksheets.Count);
+            join.undo();
+            Assert.Equal(1, ((Excel.Workbook)sheet.Parent).Worksheets.Count);
+        }
+    }
+}
