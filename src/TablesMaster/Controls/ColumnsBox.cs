@@ -88,18 +88,6 @@ namespace PelriRia.TablesMaster.Controls
             return destination.ConvertAll(item => item.Key).ToArray();
         }
 
-        /// <summary>Chooses the column numbered column, as the > button does.</summary>
-        public void choose(int column)
-        {
-            foreach (KeyValuePair<int, string> item in sourceBox.Items)
-                if (item.Key == column)
-                {
-                    sourceBox.SelectedItem = item;
-                    move(sourceBox, true);
-                    return;
-                }
-        }
-
         private void move(ListBox from, bool add)
         {
             if (from.SelectedItem == null)
