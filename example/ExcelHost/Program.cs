@@ -57,7 +57,7 @@ static class Program
             typeof(PelriRia.TablesMaster.Connect).GetMethod(callback).Invoke(connect, new object[] { control });
 
         Console.WriteLine("Help topic asked for: " + (PelriRia.HTMLHelp.Helper.LastTopic == 0 ? "none" : PelriRia.HTMLHelp.Helper.LastProduct + " #" + PelriRia.HTMLHelp.Helper.LastTopic));
-        Console.WriteLine("Saved culture: " + PelriRia.TablesMaster.Connect.get_settings().Culture.Name);
+        Console.WriteLine("Saved culture: " + new PelriRia.TablesMaster.UserSettings().Culture.Name);
         Console.WriteLine("Ribbon invalidated: " + ribbon.Invalidations + " time(s)");
         foreach (Excel.Workbook b in app.Workbooks)
             foreach (Excel.Worksheet ws in b.Worksheets)
