@@ -161,7 +161,8 @@ namespace PelriRia.Controls.Wizard
     /// <summary>
     /// Shows one page of Pages at a time. Next asks the page's CloseFromNext where to go (by default
     /// the next page in the list), Back asks CloseFromBack (by default the previous one); the page
-    /// shown then raises ShowFromNext or ShowFromBack. Next on a finish page closes the form.
+    /// shown gets Next enabled and then raises ShowFromNext or ShowFromBack, whose handlers turn Next
+    /// off where they must. Next on a finish page closes the form.
     /// </summary>
     public class Wizard : UserControl
     {
@@ -230,6 +231,7 @@ namespace PelriRia.Controls.Wizard
         public void NextTo(WizardPage page)
         {
             select(page);
+            next.Enabled = true;
             page.show(true);
         }
 
@@ -255,6 +257,7 @@ namespace PelriRia.Controls.Wizard
             if (target != null && target != current)
             {
                 select(target);
+                next.Enabled = true;
                 target.show(false);
             }
         }

@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using PelriRia.TablesMaster.Engine;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -70,6 +74,34 @@ namespace PelriRia.TablesMaster.Tests
             Excel.Worksheet sheet = Host.Sheet(new object[] { "Region", "Jan", "Feb" }, new object[] { "North", 1.0, 2.0 });
             TransformParams p = new TransformParams { Columns = new[] { 2, 3 }, InsertPosition = 2 };
             new Transform().run(sheet.get_Range("A1", "C2"), progress, placement.NEWSHEET, p);
+            Assert.Equal("Region,,/North,Jan,1/North,Feb,2", Host.Cells(Last((Excel.Workbook)sheet.Parent)));
+        }
+
+        [Fact]
+        public void WizardTransformEndsOnAnEnabledFinishThatClosesIt()
+        {
+            Excel.Worksheet sheet = Host.Sheet(new object[] { "Region", "Jan", "Feb" }, new object[] { "North", 1.0, 2.0 });
+            bool finish = false;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.OfType<Design.frmWizard>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                Func<string, object> field = n => typeof(Design.frmWizard).GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                PelriRia.Controls.Wizard.Wizard wizard = (PelriRia.Controls.Wizard.Wizard)field("wizard");
+                object page = wizard.CurrentPage;
+                if (page == field("wizardPage1")) ((RadioButton)field("radioTransform")).Checked = true;
+                if (page == field("wizardPage2")) ((Controls.RangeBox)field("rangeTable1")).SetRange(sheet.get_Range("A1", "C2"));
+                if (page == field("transformPage1")) ((Controls.ColumnsBox)field("columnsTransform")).Destination = new List<KeyValuePair<int, string>> { new KeyValuePair<int, string>(2, "Jan"), new KeyValuePair<int, string>(3, "Feb") };
+                if (page == field("placementPage")) ((RadioButton)field("placeNewSheet")).Checked = true;
+                if (page == field("finishPage")) finish = wizard.NextEnabled;
+                wizard.Next();
+            };
+            timer.Start();
+            Form done = CommonToolbar.Wizard();
+            timer.Stop();
+            Assert.True(finish);
+            Assert.Equal(DialogResult.OK, done.DialogResult);
             Assert.Equal("Region,,/North,Jan,1/North,Feb,2", Host.Cells(Last((Excel.Workbook)sheet.Parent)));
         }
 
