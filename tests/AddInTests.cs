@@ -48,6 +48,26 @@ namespace PelriRia.TablesMaster.Tests
         }
 
         [Fact]
+        public void RussianCultureGivesTheRussianRibbonAndForms()
+        {
+            System.Globalization.CultureInfo saved = System.Threading.Thread.CurrentThread.CurrentUICulture;
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("ru");
+            try
+            {
+                string ui = Properties.Resources.RibbonUI;
+                // GetCustomUI removes these markers, so the translated ribbon must keep them.
+                foreach (string marker in new[] { "@@start", "@@end", "@@wizardenable", "label=\"Справка\"" })
+                    Assert.Contains(marker, ui);
+                using (Design.frmWizard wizard = new Design.frmWizard())
+                    Assert.Equal("Объединить две таблицы", ((System.Windows.Forms.RadioButton)typeof(Design.frmWizard).GetField("radioJoin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(wizard)).Text);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentUICulture = saved;
+            }
+        }
+
+        [Fact]
         public void CommandBarForOldHostsHoldsTheButtons()
         {
             toolbar bar = new toolbar();
