@@ -230,9 +230,15 @@ namespace PelriRia.Controls.Wizard
         /// <summary>Goes forward to page without asking the current page.</summary>
         public void NextTo(WizardPage page)
         {
+            go(page, true);
+        }
+
+        /// <summary>A page change: Next comes on before the page's Show handler, which may turn it off.</summary>
+        private void go(WizardPage page, bool forward)
+        {
             select(page);
             next.Enabled = true;
-            page.show(true);
+            page.show(forward);
         }
 
         public void Next()
@@ -255,11 +261,7 @@ namespace PelriRia.Controls.Wizard
             int at = pages.IndexOf(current);
             WizardPage target = current.close(false, at > 0 ? pages[at - 1] : null);
             if (target != null && target != current)
-            {
-                select(target);
-                next.Enabled = true;
-                target.show(false);
-            }
+                go(target, false);
         }
 
         public void Cancel()
