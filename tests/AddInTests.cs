@@ -78,6 +78,16 @@ namespace PelriRia.TablesMaster.Tests
             Assert.Equal(6, help.Controls.Count);
             ((CommandBarButton)help.Controls.Cast<CommandBarControl>().First()).Execute();
             Assert.Equal(101, PelriRia.HTMLHelp.Helper.LastTopic);
+            bar.Enabled = false;
+            Assert.All(made.Controls.Cast<CommandBarControl>(), c => Assert.False(c.Enabled));
+            // Made again with the same captions, the menus and buttons already there are given back.
+            System.Func<string, object[], object> make = (n, a) => typeof(toolbar).GetMethods(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Single(m => m.Name == n && m.GetParameters()[0].ParameterType == a[0].GetType()).Invoke(bar, a);
+            Assert.Same(help, make("create_menu", new object[] { made, Properties.Resources.CmdBarHelp, "", true, true, true }));
+            Assert.Same(help.Controls.Cast<CommandBarControl>().OfType<CommandBarPopup>().Single(), make("create_menu", new object[] { help, Properties.Resources.CmdBarLang, "", true, true, true }));
+            Assert.Same(made.Controls.Cast<CommandBarControl>().First(), make("create_button", new object[] { made, MsoButtonStyle.msoButtonCaption, true, Properties.Resources.ProductShortName, "", null, null, true, false }));
+            Assert.Same(help.Controls.Cast<CommandBarControl>().First(), make("create_button", new object[] { help, MsoButtonStyle.msoButtonCaption, true, Properties.Resources.CmdBarBtnHelp, "", null, null, true, false }));
+            Assert.Equal(6, help.Controls.Count);
             bar.destroy_toolbar();
         }
 

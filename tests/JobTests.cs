@@ -42,6 +42,10 @@ namespace PelriRia.TablesMaster.Tests
             new Join().run(sheet.get_Range("A1", "C4"), progress, placement.NEWSHEET, p);
             // Each row of the second table joins one row of the first, in row order.
             Assert.Equal("Region,Month,Sales,Manager/North,Jan,10,Ann", Host.Cells(Last(sheet.Parent as Excel.Workbook)));
+            // Only the second table's header: it stands above that table's data.
+            p.Header1 = false;
+            new Join().run(sheet.get_Range("A1", "C4"), progress, placement.NEWSHEET, p);
+            Assert.Equal(",,,Manager/North,Jan,10,Ann", Host.Cells(Last(sheet.Parent as Excel.Workbook)));
         }
 
         [Fact]
@@ -53,6 +57,12 @@ namespace PelriRia.TablesMaster.Tests
             Excel.Workbook book = (Excel.Workbook)sheet.Parent;
             Assert.Equal("Region,Month,Sales/North,Jan,10/South,Jan,20/North,Feb,30 ; Region,Month,Sales/North,Jan,10/South,Jan,20 ; Region,Month,Sales/North,Feb,30",
                 string.Join(" ; ", book.Worksheets.Cast<Excel.Worksheet>().Select(Host.Cells)));
+            // Empty rows are made up from below, and the next block starts after the last row taken.
+            sheet = Host.Sheet(new object[] { "Id", "V" }, new object[] { "a", 1.0 }, new object[] { null, null }, new object[] { null, null },
+                new object[] { "b", 2.0 }, new object[] { "c", 3.0 }, new object[] { "d", 4.0 });
+            new Split().run(sheet.get_Range("A1", "B7"), progress, placement.NEWSHEET, p);
+            book = (Excel.Workbook)sheet.Parent;
+            Assert.Equal("Id,V/a,1/b,2 ; Id,V/c,3/d,4", string.Join(" ; ", book.Worksheets.Cast<Excel.Worksheet>().Skip(1).Select(Host.Cells)));
         }
 
         [Fact]
@@ -103,6 +113,44 @@ namespace PelriRia.TablesMaster.Tests
             Assert.True(finish);
             Assert.Equal(DialogResult.OK, done.DialogResult);
             Assert.Equal("Region,,/North,Jan,1/North,Feb,2", Host.Cells(Last((Excel.Workbook)sheet.Parent)));
+        }
+
+        [Fact]
+        public void ProgressFillsTheBarOverItsRangeAndRestarts()
+        {
+            System.Windows.Forms.ProgressBar bar = new System.Windows.Forms.ProgressBar();
+            Design.ProgressBar wide = new Design.ProgressBar(new Form(), bar, 0, 5000);
+            wide.set_pos(0);
+            wide.set_finish();
+            Assert.Equal(bar.Maximum, bar.Value);
+            // A new run from 0 starts the bar again.
+            wide.set_pos(0);
+            wide.set_pos(1500);
+            Assert.Equal(30, bar.Value);
+            // A first position other than 0, on a range that starts above 0.
+            new Design.ProgressBar(new Form(), bar, 200, 1000).set_pos(600);
+            Assert.Equal(50, bar.Value);
+        }
+
+        [Fact]
+        public void RangeBoxTakesARangeOfAnotherBook()
+        {
+            Excel.Worksheet other = Host.Sheet(new object[] { "Id", "V" }, new object[] { 1.0, 2.0 });
+            other.Name = "Other";
+            Excel.Worksheet active = Sales();
+            Controls.RangeBox box = new Controls.RangeBox();
+            Assert.Null(Record.Exception(() => box.SetRange(null)));
+            using (Form form = new Form())
+            {
+                form.Controls.Add(box);
+                form.Show();
+                box.SetRange(other.get_Range("A1", "B2"));
+                Func<string, object> field = n => typeof(Controls.RangeBox).GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                Assert.Equal(((Excel.Workbook)other.Parent).Name, ((ComboBox)field("cmbWorkbooks")).Text);
+                Assert.Equal("Other", ((ComboBox)field("cmbSheets")).Text);
+                Assert.Same(other.Parent, field("book"));
+                Assert.Equal("$A$1:$B$2", box.Range.get_Address(true, true, Excel.XlReferenceStyle.xlA1, false, Type.Missing));
+            }
         }
 
         [Fact]

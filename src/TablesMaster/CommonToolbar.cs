@@ -105,6 +105,7 @@ namespace PelriRia.TablesMaster
 			Connect.set_thread_culture();
 			About a = new About();
 			a.ShowDialog();
+			a.Dispose();
 		}
 
         /// <summary> Открывает окно регистрации.
@@ -114,6 +115,7 @@ namespace PelriRia.TablesMaster
 			Connect.set_thread_culture();
 			Register r = new Register();
 			r.ShowDialog();
+			r.Dispose();
 			// Invalidate runs only after the modal registration dialog has closed.
 			Connect.Invalidate();
 		}

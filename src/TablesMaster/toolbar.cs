@@ -142,7 +142,6 @@ namespace PelriRia.TablesMaster
     		foreach (Office.CommandBarControl c in m_bar.Controls)
     		{
     			c.Enabled = enabled;
-    			break;
     		}
     	}
     	#endregion
@@ -203,7 +202,7 @@ namespace PelriRia.TablesMaster
     		System.Collections.IEnumerator bar_enum = bar.Controls.GetEnumerator();
     		while (bar_enum.MoveNext())
     		{
-    			if (bar_enum.GetType() == typeof (Office.CommandBarPopup))
+    			if (bar_enum.Current is Office.CommandBarPopup)
     			{
     				if (((Office.CommandBarPopup) bar_enum.Current).Caption == caption)
     				{
@@ -247,7 +246,7 @@ namespace PelriRia.TablesMaster
             System.Collections.IEnumerator bar_enum = bar.Controls.GetEnumerator();
             while (bar_enum.MoveNext())
             {
-                if (bar_enum.GetType() == typeof(Office.CommandBarPopup))
+                if (bar_enum.Current is Office.CommandBarPopup)
                 {
                     if (((Office.CommandBarPopup)bar_enum.Current).Caption == caption)
                     {
@@ -290,7 +289,7 @@ namespace PelriRia.TablesMaster
 			System.Collections.IEnumerator bar_enum = bar.Controls.GetEnumerator();
 			while (bar_enum.MoveNext())
 			{
-				if (bar_enum.GetType() == typeof(Office.CommandBarButton))
+				if (bar_enum.Current is Office.CommandBarButton)
 				{
 					if(((Office.CommandBarButton)bar_enum.Current).Caption == caption)
 					{
@@ -364,7 +363,7 @@ namespace PelriRia.TablesMaster
             System.Collections.IEnumerator bar_enum = bar.Controls.GetEnumerator();
             while (bar_enum.MoveNext())
             {
-                if (bar_enum.GetType() == typeof(Office.CommandBarButton))
+                if (bar_enum.Current is Office.CommandBarButton)
                 {
                     if (((Office.CommandBarButton)bar_enum.Current).Caption == caption)
                     {

@@ -265,23 +265,30 @@ namespace PelriRia.TablesMaster.Controls
 
 			if(range!=null)
 			{
-				this.range=range;
-
                 if(range.Worksheet != null && range.Worksheet.Parent != null)
 				    book=range.Worksheet.Parent as Excel.Workbook;
 
+				// Both combos are drop-down lists, so an item is picked by its text; another book
+				// rebinds the sheet list and the book field, as a user's pick does.
 				if(book!=null)
-					cmbWorkbooks.SelectedText=book.Name;
+				{
+					cmbWorkbooks.Text=book.Name;
+					if(book!=this.book)
+						bind_sheets(book.Name);
+				}
 
                 if(range.Worksheet != null)              
-				    cmbSheets.SelectedText=range.Worksheet.Name;
+				    cmbSheets.Text=range.Worksheet.Name;
+
+				// Stored after the combos, whose sheet change resets it to that sheet's used range.
+				this.range=range;
 				
 				// Only the first area's address is shown when the range has several areas.
 				txtRange.Text=ExcelHelper.get_addr(range.Areas[1]);
 
                 range.Select();
 			}
-			else
+			else if(this.range!=null)
 			{
 				this.range.Select();
 			}
@@ -338,6 +345,7 @@ namespace PelriRia.TablesMaster.Controls
                     if(!cancel_click)
                     {
                         range = rng;
+                        errorProvider.SetError(txtRange, String.Empty);
 
                         cmbSheets.Text = ((Excel.Worksheet)range.Worksheet).Name;
                         txtRange.Text = ExcelHelper.get_addr(range.Areas[1]);

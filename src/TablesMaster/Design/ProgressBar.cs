@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace PelriRia.TablesMaster.Design {
 	/// <summary>
 	/// Rescales a caller-supplied position in min..max to percent steps on the bar, whose range is
-	/// set to min..max.
+	/// set to 0..100.
 	/// </summary>
 	internal class ProgressBar {
 		private System.Windows.Forms.ProgressBar progress;
@@ -25,8 +25,8 @@ namespace PelriRia.TablesMaster.Design {
 			this.progress = progress;
 			this.min = min;
 			this.max = max;
-			progress.Minimum = min;
-			progress.Maximum = max;
+			progress.Minimum = 0;
+			progress.Maximum = 100;
 		}
 
 		public ProgressBar(Form form, System.Windows.Forms.ProgressBar progress)
@@ -52,18 +52,20 @@ namespace PelriRia.TablesMaster.Design {
 		}
 
 		/// <summary>
-		/// Position 0 restarts timing and recomputes the step; a range under 100 gives step 1, so
-		/// pos is used unscaled.
+		/// Position 0 (or the first position given) restarts timing, empties the bar and recomputes
+		/// the step; a range under 100 gives step 1, so pos - min is used unscaled.
 		/// </summary>
 		private void refresh() {
-			if(pos == 0) {
+			if(pos == 0 || step == 0) {
 				start_time = DateTime.Now;
 				step = (max - min) / 100;
 				if(step == 0)
 					step++;
+				curr_pos = 0;
+				setpos(0);
 				Application.DoEvents();
 			}
-			int new_pos = pos / step;
+			int new_pos = (pos - min) / step;
 			// Only forward moves repaint, capped at 100; e.g. min 0, max 5000 gives step 50, pos
 			// 2500 shows 50.
 			if(new_pos > curr_pos) {

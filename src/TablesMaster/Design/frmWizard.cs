@@ -423,7 +423,8 @@ namespace PelriRia.TablesMaster.Design
 				} else
 				{
 					this.chkUniqueSheetList.Visible = false;
-					this.strip_height = this.tableLayoutPos.RowStyles[2].Height;
+					if (this.tableLayoutPos.RowStyles[2].Height > 0)
+						this.strip_height = this.tableLayoutPos.RowStyles[2].Height;
 					this.tableLayoutPos.RowStyles[2].Height = 0;
 				}
 			};
@@ -438,7 +439,8 @@ namespace PelriRia.TablesMaster.Design
 				} else
 				{
 					this.chkUniqueSheetList.Visible = false;
-					this.strip_height = this.tableLayoutPos.RowStyles[2].Height;
+					if (this.tableLayoutPos.RowStyles[2].Height > 0)
+						this.strip_height = this.tableLayoutPos.RowStyles[2].Height;
 					this.tableLayoutPos.RowStyles[2].Height = 0;
 				}
 			};
@@ -465,6 +467,7 @@ namespace PelriRia.TablesMaster.Design
 				if (!settings.NeedPreprocessPage)
 				{
 					this.wizard.NextTo(this.progressPage);
+					return;
 				}
 				step++;
 				this.set_header(this.headerPreProcess);
@@ -1911,6 +1914,12 @@ namespace PelriRia.TablesMaster.Design
 			};
 			transformPage1.ShowFromNext += delegate(object a, EventArgs b) 
 			{ 
+				// The column list is rebuilt for a changed range first, so the checks below see it.
+				if (rangeTable1.Changed)
+				{
+					columnsTransform.set_values(rangeTable1.Range, rangeTable1.FirstRow);
+					rangeTable1.Changed = false;
+				}
 				wizard.NextEnabled = this.columnsTransform.Destination.Count > 0;
 				int [] columns = columnsTransform.get_result();
 				// The insert position combo is shown only when the chosen columns fall into
@@ -1919,11 +1928,6 @@ namespace PelriRia.TablesMaster.Design
 				if (cmbColumnList.Visible)
 				{
 					build_column_partial(cmbColumnList, rangeTable1.Range, columns, rangeTable1.FirstRow);
-				}
-				if (rangeTable1.Changed)
-				{
-					columnsTransform.set_values(rangeTable1.Range, rangeTable1.FirstRow);
-					rangeTable1.Changed = false;
 				}
 				step++; 
 				this.Text = Resources.WindowsTitleTransform + get_step_info();
@@ -1970,8 +1974,8 @@ namespace PelriRia.TablesMaster.Design
 		/// Fills dst with one entry per contiguous run of columns, keyed by the first column of
 		/// that run. For {2,3,5,6,9} the entries are 2, 5 and 9. columns must hold at least one
 		/// element because columns[0] is read. Callers only get here after test_columns returned
-		/// true. Each col serves both as the column offset inside range for the header cell and as
-		/// the number in the fallback label.
+		/// true. Each col is the column offset inside range for the header cell; the fallback label
+		/// names its sheet column.
 		/// </summary>
 		private void build_column_partial(ComboBox dst, Excel.Range range, int[] columns, bool usefirstrow)
 		{
@@ -1991,7 +1995,7 @@ namespace PelriRia.TablesMaster.Design
 					object first = ((Excel.Range)range.Cells[1, col]).Value2;
 					if (first == null || !usefirstrow)
 					{
-						str = string.Format(Resources.ColumnsBoxFmtString, Connect.get_application().ReferenceStyle == Excel.XlReferenceStyle.xlA1 ? ExcelHelper.GetName(col) : col.ToString());
+						str = string.Format(Resources.ColumnsBoxFmtString, Connect.get_application().ReferenceStyle == Excel.XlReferenceStyle.xlA1 ? ExcelHelper.GetName(range.Column + col - 1) : (range.Column + col - 1).ToString());
 					} else if (first.GetType() == typeof(string))
 					{
 						str = first.ToString();

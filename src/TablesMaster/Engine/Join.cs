@@ -76,8 +76,8 @@ namespace PelriRia.TablesMaster.Engine
             float position = 0f;
             int res_col = 1;
 
-            // The result header row is filled only for tables whose header flag is set; with only
-            // header2 set, table 2 headers start at result column 1, not after table 1's columns.
+            // The result header row is filled only for tables whose header flag is set; table 2
+            // headers always start after table 1's columns, above table 2's data.
             if (header1)
             {
                 for (int col = 0; col < columns1.Length; col++, res_col++)
@@ -90,6 +90,7 @@ namespace PelriRia.TablesMaster.Engine
 
             if (header2)
             {
+                res_col = columns1.Length + 1;
                 for (int col = 0; col < columns2.Length; col++, res_col++)
                 {
                     src = ExcelHelper.get_range(rangeTable2, 1, columns2[col]);
@@ -203,16 +204,20 @@ namespace PelriRia.TablesMaster.Engine
         }
 
         /// <summary>
-        /// Screen updating is switched off for the whole join; if join throws, it is not switched
-        /// back on here.
+        /// Screen updating is switched off for the whole join and back on even if join throws.
         /// </summary>
         public override string run(Excel.Range range, ProgressBar progress, placement place, ActionParams p)
         {
             JoinParams param = (JoinParams)p;
             ExcelHelper.update_screen(false);
-            string result = join(progress, range, param.Header1, param.Table2, param.Header2, param.Columns, param.MatchTable1, param.MatchTable2, param.ColumnsTable1, param.ColumnsTable2, place);
-            ExcelHelper.update_screen(true);
-            return result;
+            try
+            {
+                return join(progress, range, param.Header1, param.Table2, param.Header2, param.Columns, param.MatchTable1, param.MatchTable2, param.ColumnsTable1, param.ColumnsTable2, place);
+            }
+            finally
+            {
+                ExcelHelper.update_screen(true);
+            }
         }
 
         public override string get_name()

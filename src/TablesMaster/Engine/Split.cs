@@ -170,6 +170,10 @@ namespace PelriRia.TablesMaster.Engine
                                     empty_rows--;
                                     sel = ExcelHelper.union(sel, row);
                                 }
+                                else
+                                {
+                                    empty_rows_count++;
+                                }
                                 j++;
                             }
                         }
@@ -345,7 +349,7 @@ namespace PelriRia.TablesMaster.Engine
                             {
                                 int row_count = target.Rows.Count;
                                 if (row_count == 0) row_count++;
-                                for (int k = 1; k <= 1 + row_count; k++)
+                                for (int k = 1; k <= row_count; k++)
                                 {
                                     Debug.log(string.Format("{0}->{1}", ((Excel.Range)sel.Cells[k, 1]).RowHeight, ((Excel.Range)target.Cells[k, 1]).RowHeight));
                                     ((Excel.Range)target.Cells[k, 1]).RowHeight = ((Excel.Range)sel.Cells[k, 1]).RowHeight;
@@ -434,12 +438,17 @@ namespace PelriRia.TablesMaster.Engine
         {
             SplitParams param = (SplitParams)p;
 
-            // Screen updating is turned off during the split and turned back on afterwards.
+            // Screen updating is turned off during the split and turned back on afterwards, even
+            // when the split throws.
             ExcelHelper.update_screen(false);
-            string res = split(progress, range, param.Column, param.Rows, param.Method, param.Header, param.KeepHeader, place, param.NamedPages);
-            ExcelHelper.update_screen(true);
-
-            return res;
+            try
+            {
+                return split(progress, range, param.Column, param.Rows, param.Method, param.Header, param.KeepHeader, place, param.NamedPages);
+            }
+            finally
+            {
+                ExcelHelper.update_screen(true);
+            }
         }
 
         public override void undo()

@@ -25,13 +25,17 @@ namespace PelriRia.TablesMaster.Engine
         public override string run(Excel.Range range, Design.ProgressBar progress, placement place, ActionParams p)
         {
             TransformParams tp = (TransformParams)p;
-            // Screen updating is off during the copy and comes back on once transform returns. A
-            // cancel also returns normally, with an empty string.
+            // Screen updating is off during the copy and comes back on once transform returns or
+            // throws. A cancel also returns normally, with an empty string.
             Utils.ExcelHelper.update_screen(false);
-            string strText = transform(progress, place, range, tp.Columns, tp.InsertPosition, !tp.UseValues);
-            Utils.ExcelHelper.update_screen(true);
-
-            return strText;
+            try
+            {
+                return transform(progress, place, range, tp.Columns, tp.InsertPosition, !tp.UseValues);
+            }
+            finally
+            {
+                Utils.ExcelHelper.update_screen(true);
+            }
         }
 
         /// <summary>
