@@ -52,7 +52,7 @@ namespace PelriRia.TablesMaster.Engine
                             // above as candidates.
                             if (row.Row != 1) // Пропускаем первую строку. Если она заголовочная, не надо её захватить.
                             {
-                                if (((Excel.Range)row.Cells[row.Column, row.Row - 1]).Value2 == null) // Если сверху от строки - непусто, то пропускаем её
+                                if (((Excel.Range)worksheet.Cells[row.Row - 1, row.Column]).Value2 == null) // Если сверху от строки - непусто, то пропускаем её
                                 {
 
                                     bool toScreen = true;
