@@ -20,6 +20,11 @@ namespace PelriRia.TablesMaster.Tests
                 new object[] { "South", "Jan", 20.0 }, new object[] { "North", "Feb", 30.0 });
         }
 
+        static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
         static Excel.Worksheet Last(Excel.Workbook book)
         {
             return (Excel.Worksheet)book.Worksheets[book.Worksheets.Count];
@@ -97,7 +102,7 @@ namespace PelriRia.TablesMaster.Tests
             {
                 Form form = Application.OpenForms.OfType<Design.frmWizard>().FirstOrDefault(f => f.Visible);
                 if (form == null) return;
-                Func<string, object> field = n => typeof(Design.frmWizard).GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Func<string, object> field = n => Field(form, n);
                 PelriRia.Controls.Wizard.Wizard wizard = (PelriRia.Controls.Wizard.Wizard)field("wizard");
                 object page = wizard.CurrentPage;
                 if (page == field("wizardPage1")) ((RadioButton)field("radioTransform")).Checked = true;
@@ -137,7 +142,7 @@ namespace PelriRia.TablesMaster.Tests
         {
             Excel.Worksheet other = Host.Sheet(new object[] { "Id", "V" }, new object[] { 1.0, 2.0 });
             other.Name = "Other";
-            Excel.Worksheet active = Sales();
+            Sales(); // the active book is another one
             Controls.RangeBox box = new Controls.RangeBox();
             Assert.Null(Record.Exception(() => box.SetRange(null)));
             using (Form form = new Form())
@@ -145,7 +150,7 @@ namespace PelriRia.TablesMaster.Tests
                 form.Controls.Add(box);
                 form.Show();
                 box.SetRange(other.get_Range("A1", "B2"));
-                Func<string, object> field = n => typeof(Controls.RangeBox).GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                Func<string, object> field = n => Field(box, n);
                 Assert.Equal(((Excel.Workbook)other.Parent).Name, ((ComboBox)field("cmbWorkbooks")).Text);
                 Assert.Equal("Other", ((ComboBox)field("cmbSheets")).Text);
                 Assert.Same(other.Parent, field("book"));

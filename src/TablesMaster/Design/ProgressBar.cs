@@ -63,7 +63,6 @@ namespace PelriRia.TablesMaster.Design {
 					step++;
 				curr_pos = 0;
 				setpos(0);
-				Application.DoEvents();
 			}
 			int new_pos = (pos - min) / step;
 			// Only forward moves repaint, capped at 100; e.g. min 0, max 5000 gives step 50, pos
