@@ -61,10 +61,8 @@ namespace PelriRia.TablesMaster
         {
             try
             {                                                                 
-                System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
-
                 // Forced to en-US while settings load, so number and date parsing does not depend
-                // on the user's locale; previousCulture is never restored.
+                // on the user's locale; the previous culture is never restored.
                 System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");   
                 
                 settings = get_settings();
@@ -89,8 +87,8 @@ namespace PelriRia.TablesMaster
                     bar.create_toolbar();
                     bar.load_position();
                 }
-                appExcel.WorkbookActivate += dl;
-                appExcel.WorkbookDeactivate += dm;
+                appExcel.WorkbookActivate += workbook_activate;
+                appExcel.WorkbookDeactivate += workbook_deactivate;
 
                 // A WOLicenseException from here or earlier unloads the add-in silently; any other
                 // error is only shown.
@@ -116,7 +114,6 @@ namespace PelriRia.TablesMaster
         {
             try
             {
-                System.Globalization.CultureInfo previousCultureTranslation = System.Threading.Thread.CurrentThread.CurrentCulture; 
                 settings = get_settings();
                 System.Threading.Thread.CurrentThread.CurrentUICulture = settings.Culture;                
             }
@@ -276,7 +273,7 @@ namespace PelriRia.TablesMaster
 
             // Ribbon XML is built once, so later changes to wizard_button reach the ribbon only
             // through WizardEnabled after Invalidate.
-            code = code.Replace("@@wizardenable", (wizard_button == true) ? "true" : "false");
+            code = code.Replace("@@wizardenable", wizard_button ? "true" : "false");
 
             return code;
         }
@@ -355,50 +352,43 @@ namespace PelriRia.TablesMaster
             if (image == "ProductIcon")
             {
                 Tools.MultiIcon mi = new Tools.MultiIcon(PelriRia.Properties.Resources.ProductIcon);                
-                stdole.IPictureDisp img = Tools.CustomAxHost.GetIPictureDispFromImage(mi.FindIcon(32, 32, 32).ToBitmap());
-                return img;
+                return Tools.CustomAxHost.GetIPictureDispFromImage(mi.FindIcon(32, 32, 32).ToBitmap());
             }
 
             if (image == "Help")
             {
                 Tools.MultiIcon mi = new Tools.MultiIcon(PelriRia.Properties.Resources.HelpIcon);
-                stdole.IPictureDisp img1 = Tools.CustomAxHost.GetIPictureDispFromImage(mi.FindIcon(32, 32, 32).ToBitmap());
-                return img1;
+                return Tools.CustomAxHost.GetIPictureDispFromImage(mi.FindIcon(32, 32, 32).ToBitmap());
             }
 
             if (image == "SmallHelp")
             {
                 Tools.MultiIcon mi = new Tools.MultiIcon(PelriRia.Properties.Resources.HelpIcon);
-                stdole.IPictureDisp img2 = Tools.CustomAxHost.GetIPictureDispFromImage(mi.BuildIcon(1).ToBitmap());
-                return img2;
+                return Tools.CustomAxHost.GetIPictureDispFromImage(mi.BuildIcon(1).ToBitmap());
             }
 
             if (image == "Register")
             {
                 Tools.MultiIcon mi = new Tools.MultiIcon(PelriRia.Properties.Resources.RegisterIcon);
-                stdole.IPictureDisp img = Tools.CustomAxHost.GetIPictureDispFromImage(mi.BuildIcon(1).ToBitmap());
-                return img;
+                return Tools.CustomAxHost.GetIPictureDispFromImage(mi.BuildIcon(1).ToBitmap());
             }
 
             if (image == "License")
             {
                 Tools.MultiIcon mi = new Tools.MultiIcon(PelriRia.Properties.Resources.LicenseIcon);
-                stdole.IPictureDisp img3 = Tools.CustomAxHost.GetIPictureDispFromImage(mi.BuildIcon(1).ToBitmap());
-                return img3;
+                return Tools.CustomAxHost.GetIPictureDispFromImage(mi.BuildIcon(1).ToBitmap());
             }
 
             if (image == "InetPage")
             {
                 Tools.MultiIcon mi = new Tools.MultiIcon(PelriRia.Properties.Resources.InetPageIcon);
-                stdole.IPictureDisp img = Tools.CustomAxHost.GetIPictureDispFromImage(mi.BuildIcon(1).ToBitmap());
-                return img;
+                return Tools.CustomAxHost.GetIPictureDispFromImage(mi.BuildIcon(1).ToBitmap());
             }
 
             if (image == "Lang")
             {
                 Tools.MultiIcon mi = new Tools.MultiIcon(PelriRia.Properties.Resources.LangIcon);
-                stdole.IPictureDisp img = Tools.CustomAxHost.GetIPictureDispFromImage(mi.BuildIcon(1).ToBitmap());
-                return img;
+                return Tools.CustomAxHost.GetIPictureDispFromImage(mi.BuildIcon(1).ToBitmap());
             }
 
             return null;
@@ -420,7 +410,7 @@ namespace PelriRia.TablesMaster
             }
         }
 
-        private void dl(Excel.Workbook sender)
+        private void workbook_activate(Excel.Workbook sender)
         {
             
             // Major version 12 and above uses the ribbon; older hosts use the command bar.
@@ -445,12 +435,12 @@ namespace PelriRia.TablesMaster
         /// Count still includes the workbook being closed, so one is subtracted; the wizard is
         /// disabled when that leaves none.
         /// </summary>
-        private void dm(Excel.Workbook sender)
+        private void workbook_deactivate(Excel.Workbook sender)
         {
-            int ver = appExcel.Workbooks.Count;
+            int books = appExcel.Workbooks.Count;
             if (get_version() >= 12)
             {
-                this.wizard_button = --ver > 0;
+                this.wizard_button = --books > 0;
                 if (ribbon != null)
                 {
                     ribbon.Invalidate();
@@ -460,7 +450,7 @@ namespace PelriRia.TablesMaster
             {
                 if (bar != null)
                 {
-                    bar.Enabled = --ver > 0;
+                    bar.Enabled = --books > 0;
                 }
             }
         }
@@ -497,8 +487,7 @@ namespace PelriRia.TablesMaster
 
         public static void set_thread_culture()
         {
-            UserSettings set = get_settings();
-            System.Threading.Thread.CurrentThread.CurrentUICulture = set.Culture;
+            System.Threading.Thread.CurrentThread.CurrentUICulture = get_settings().Culture;
         }
 
         /// <summary>
