@@ -415,8 +415,8 @@ namespace PelriRia.TablesMaster
 
     	/// <summary> Открывает мастер в отдельном окне.
         /// </summary>
-		/// <param name="b">Кнопка интерфейса пользователя, вызвавшая событие.</param>
-        private void wizard_click(Office.CommandBarButton b, ref bool cancel_def)
+		/// <param name="button">Кнопка интерфейса пользователя, вызвавшая событие.</param>
+        private void wizard_click(Office.CommandBarButton button, ref bool cancel_default)
 		{
 			// The thread culture is set before the wizard form is built, so its resources load in
 			// the chosen language.
@@ -428,14 +428,14 @@ namespace PelriRia.TablesMaster
 			m_wizard = CommonToolbar.Wizard();
 			// Setting the ref parameter to true cancels the control's default action after this
 			// handler runs.
-			cancel_def = true;
+			cancel_default = true;
 		}
 
     	/// <summary> Открывает окно справки.
     	/// </summary>
-    	/// <param name="a">Кнопка интерфейса пользователя, вызвавшая событие.</param>
-    	/// <param name="b">Состояние кнопки.</param>
-    	private void help_click(Office.CommandBarButton a, ref bool b)
+    	/// <param name="button">Кнопка интерфейса пользователя, вызвавшая событие.</param>
+    	/// <param name="cancel_default">Отменяет действие кнопки по умолчанию.</param>
+    	private void help_click(Office.CommandBarButton button, ref bool cancel_default)
     	{
     		// The toolbar passes itself as the owner of the help topic. CommonToolbar.Help opens
     		// the introduction topic.
@@ -444,8 +444,8 @@ namespace PelriRia.TablesMaster
 
     	/// <summary> Открывает окно с информацией о продукте.
         /// </summary>
-		/// <param name="a">Кнопка интерфейса пользователя, вызвавшая событие.</param>
-		private static void about_click(Office.CommandBarButton a, ref bool b)
+		/// <param name="button">Кнопка интерфейса пользователя, вызвавшая событие.</param>
+		private static void about_click(Office.CommandBarButton button, ref bool cancel_default)
 		{
 			// The About dialog is modal, and CommonToolbar.About sets the thread culture first, so
 			// this handler does not.
@@ -454,8 +454,8 @@ namespace PelriRia.TablesMaster
 
     	/// <summary> Открывает окно регистрации.
         /// </summary>
-		/// <param name="a">Кнопка интерфейса пользователя, вызвавшая событие.</param>
-		private static void register_click(Office.CommandBarButton a, ref bool b)
+		/// <param name="button">Кнопка интерфейса пользователя, вызвавшая событие.</param>
+		private static void register_click(Office.CommandBarButton button, ref bool cancel_default)
 		{
 			// CommonToolbar.Register shows the dialog modally and calls Connect.Invalidate after
 			// it closes.
@@ -464,8 +464,8 @@ namespace PelriRia.TablesMaster
 
     	/// <summary> Открывает лицензионное соглашение.
         /// </summary>
-		/// <param name="a">Кнопка интерфейса пользователя, вызвавшая событие.</param>
-		private void license_click(Office.CommandBarButton a, ref bool b)
+		/// <param name="button">Кнопка интерфейса пользователя, вызвавшая событие.</param>
+		private void license_click(Office.CommandBarButton button, ref bool cancel_default)
 		{
 			// Opens the licence topic with the toolbar as owner, the same path as the licence
 			// action on the finish page.
@@ -474,8 +474,8 @@ namespace PelriRia.TablesMaster
 
     	/// <summary> Открывает домашнюю страницу продукта.
         /// </summary>
-		/// <param name="a">Кнопка интерфейса пользователя, вызвавшая событие.</param>
-		private static void homepage_click(Office.CommandBarButton a, ref bool b)
+		/// <param name="button">Кнопка интерфейса пользователя, вызвавшая событие.</param>
+		private static void homepage_click(Office.CommandBarButton button, ref bool cancel_default)
 		{
 			// The page address is chosen from the current UI language inside
 			// CommonToolbar.Homepage.
@@ -484,8 +484,8 @@ namespace PelriRia.TablesMaster
 
     	/// <summary> Обрабатывает событие выбора английского языка для интерфейса программы.
         /// </summary>
-		/// <param name="a">Кнопка интерфейса пользователя, вызвавшая событие.</param>
-		private void lang_en_click(Office.CommandBarButton a, ref bool b)
+		/// <param name="button">Кнопка интерфейса пользователя, вызвавшая событие.</param>
+		private void lang_en_click(Office.CommandBarButton button, ref bool cancel_default)
 		{
 			// The button's Tag carries the language tag. ChangeLang keeps it as is if it has at
 			// most two characters and otherwise takes the code from its fifth character.
@@ -494,8 +494,8 @@ namespace PelriRia.TablesMaster
 
     	/// <summary> Обрабатывает событие выбора русского языка для интерфейса программы.
         /// </summary>
-		/// <param name="a">Кнопка интерфейса пользователя, вызвавшая событие.</param>
-		private void lang_ru_click(Office.CommandBarButton a, ref bool b)
+		/// <param name="button">Кнопка интерфейса пользователя, вызвавшая событие.</param>
+		private void lang_ru_click(Office.CommandBarButton button, ref bool cancel_default)
 		{
 			// Uses the same Tag convention as the English button. Nothing is saved when the tag
 			// already matches the current UI language.
