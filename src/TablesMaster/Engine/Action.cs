@@ -30,7 +30,7 @@ namespace PelriRia.TablesMaster.Engine {
 				try {
 					return (uint)((Excel.Range)rangeTable.Cells[row, columns[0]]).Value2.GetHashCode();
 				} catch {
-					return (uint)0;
+					return 0;
 				}
 			} else {
 				uint g = 0;
@@ -74,9 +74,9 @@ namespace PelriRia.TablesMaster.Engine {
 			bool da = app.DisplayAlerts;
 			app.DisplayAlerts = false;
 			if(delete_worksheet)
-				((Excel.Worksheet)range.Worksheet).Delete();
+				range.Worksheet.Delete();
 			if(delete_workbook)
-				((range.Worksheet as Excel.Worksheet).Parent as Excel.Workbook).Close(false, false, Type.Missing);
+				(range.Worksheet.Parent as Excel.Workbook).Close(false, false, Type.Missing);
 			app.DisplayAlerts = da;
 		}
 

@@ -99,11 +99,11 @@ namespace PelriRia.TablesMaster.Engine
                     switch (place)
                     {
                         case placement.NEWBOOK:
-                            book_name = ((((Excel.Worksheet)new_target.Worksheet).Parent as Excel.Workbook)).Name;
+                            book_name = (new_target.Worksheet.Parent as Excel.Workbook).Name;
                             break;
 
                         case placement.NEWSHEET:
-                            book_name = ((Excel.Worksheet)new_target.Worksheet).Name;
+                            book_name = new_target.Worksheet.Name;
                             break;
 
                         default:
@@ -306,11 +306,11 @@ namespace PelriRia.TablesMaster.Engine
                     switch (place)
                     {
                         case placement.NEWBOOK:
-                            book_name = ((((Excel.Worksheet)new_target.Worksheet).Parent as Excel.Workbook)).Name;
+                            book_name = (new_target.Worksheet.Parent as Excel.Workbook).Name;
                             break;
 
                         case placement.NEWSHEET:
-                            book_name = ((Excel.Worksheet)new_target.Worksheet).Name;
+                            book_name = new_target.Worksheet.Name;
                             break;
 
                         default:

@@ -54,9 +54,9 @@ namespace PelriRia.TablesMaster.Engine
         /// <summary>
         /// Output columns where and where + 1 are reserved for the header/value pair.
         /// </summary>
-        private bool is_skip2(int where, int idx)
+        private bool is_pair_column(int where, int idx)
         {
-            return ((where == idx) || (where + 1 == idx)) ? true : false;
+            return where == idx || where + 1 == idx;
         }
 
         /// <summary>
@@ -79,12 +79,12 @@ namespace PelriRia.TablesMaster.Engine
         /// Step from output column idx to the next column outside the reserved pair. With where 3
         /// and idx 2, columns 3 and 4 are both reserved, so the step is 3 and the next column is 5.
         /// </summary>
-        private int skip2(int where, int idx)
+        private int skip_pair(int where, int idx)
         {
-            if (!is_skip2(where, idx + 1))
+            if (!is_pair_column(where, idx + 1))
                 return 1;
 
-            if (!is_skip2(where, idx + 2))
+            if (!is_pair_column(where, idx + 2))
                 return 2;
 
             return 3;
@@ -98,11 +98,10 @@ namespace PelriRia.TablesMaster.Engine
         {
             Excel.Worksheet ws = (Excel.Worksheet)Connect.get_application().ActiveSheet;
 
-            int i, j, l, k, m, n;
-            int counter = 0;
+            int i, j, l, k, m;
             int done = 0;
 
-            progress.set_pos(counter);
+            progress.set_pos(0);
 
             int tableWidth = rangeTable.Columns.Count;
             int tableHeight = rangeTable.Rows.Count;
@@ -116,26 +115,24 @@ namespace PelriRia.TablesMaster.Engine
             int rHeight = 1 + (tableHeight - 1) * columnRange;
 
             Excel.Range range = saved_range = ActionPlacement.get_place(place, rWidth, rHeight, out delete_workbook, out delete_worksheet);
-            string strWB =
+            string placeName =
                 (place == placement.NEWBOOK) ? ((range.Worksheet.Parent as Excel.Workbook).Name) :
-                ((place == placement.NEWSHEET) ? ((Excel.Worksheet)range.Worksheet).Name : string.Empty);
-
-            int tw = rangeWhere;
+                ((place == placement.NEWSHEET) ? range.Worksheet.Name : string.Empty);
 
             // Progress is done * 100 / maxCount as an integer percent. With maxCount 25 and 5
             // cells done it shows 20.
             int maxCount = rWidth * rHeight;
             // With every column chosen, no kept columns and no header row are written, and output
             // rows start at 1 instead of 2.
-            bool maxCountColumn = (column.Length == tableWidth);
+            bool allColumnsChosen = (column.Length == tableWidth);
 
-            if (!maxCountColumn)
+            if (!allColumnsChosen)
             {
                 // Finds the first kept column. When all columns are chosen, i ends past tableWidth
                 // and the loop below does not run.
                 for (i = 1; is_skip(ref column, i); i++)
                     ;
-                for (j = 1; is_skip2(tw, j); j++)
+                for (j = 1; is_pair_column(rangeWhere, j); j++)
                     ;
                 while (i <= tableWidth)
                 {
@@ -144,35 +141,33 @@ namespace PelriRia.TablesMaster.Engine
                     done++;
 
                     i += skip(ref column, i);
-                    j += skip2(tw, j);
+                    j += skip_pair(rangeWhere, j);
                 }
 
                 if (Connect.StopProcessing)
                     return string.Empty;
             }
 
-            progress.set_pos(counter = done * 100 / maxCount);
+            progress.set_pos(done * 100 / maxCount);
 
             for (i = 1; is_skip(ref column, i); i++)
                 ;
 
-            for (j = 1; is_skip2(tw, j); j++)
+            for (j = 1; is_pair_column(rangeWhere, j); j++)
                 ;
-
-            n = columnRange;
 
             while (i <= tableWidth)
             {
-                // Each data row is repeated n times, once for every chosen column, in consecutive
-                // output rows.
-                for (k = 2, l = maxCountColumn ? 1 : 2; k <= tableHeight; k++, l += n)
+                // Each data row is repeated once for every chosen column, in consecutive output
+                // rows.
+                for (k = 2, l = allColumnsChosen ? 1 : 2; k <= tableHeight; k++, l += columnRange)
                 {
-                    for (m = 0; m < n; m++)
+                    for (m = 0; m < columnRange; m++)
                         Utils.ExcelHelper.copy_cell(range.Cells, l + m, j, rangeTable.Cells, k, i, fullcopy);
 
-                    done += n;
+                    done += columnRange;
 
-                    progress.set_pos(counter = done * 100 / maxCount);
+                    progress.set_pos(done * 100 / maxCount);
                 }
 
                 // Cancel is checked between columns and rows. Cells already written stay in the
@@ -181,16 +176,16 @@ namespace PelriRia.TablesMaster.Engine
                     return string.Empty;
 
                 i += skip(ref column, i);
-                j += skip2(tw, j);
+                j += skip_pair(rangeWhere, j);
             }
 
             // When the requested position lies beyond the last kept column, the pair goes right
             // after it.
-            j = (tw > j) ? j : tw;
-            l = maxCountColumn ? 1 : 2;
-            // Writes the chosen headers, in the order of the column array, into each block of n
-            // rows.
-            while (maxCountColumn ? (l < rHeight) : l <= rHeight)
+            j = (rangeWhere > j) ? j : rangeWhere;
+            l = allColumnsChosen ? 1 : 2;
+            // Writes the chosen headers, in the order of the column array, into each block of
+            // columnRange rows.
+            while (allColumnsChosen ? (l < rHeight) : l <= rHeight)
             {
                 for (i = 0; i < columnRange; i++)
                 {
@@ -199,15 +194,15 @@ namespace PelriRia.TablesMaster.Engine
 
                 done += columnRange;
 
-                progress.set_pos(counter = done * 100 / maxCount);
+                progress.set_pos(done * 100 / maxCount);
                 if (Connect.StopProcessing)
                     return string.Empty;
-                l += n;
+                l += columnRange;
             }
 
             // Values go in the column right after the headers, in the same row order.
             j++;
-            for (k = 2, l = maxCountColumn ? 1 : 2; k <= tableHeight; k++)
+            for (k = 2, l = allColumnsChosen ? 1 : 2; k <= tableHeight; k++)
             {
                 for (i = 0; i < columnRange; i++)
                 {
@@ -216,7 +211,7 @@ namespace PelriRia.TablesMaster.Engine
 
                 done += columnRange;
 
-                progress.set_pos(counter = done * 100 / maxCount);
+                progress.set_pos(done * 100 / maxCount);
 
                 if (Connect.StopProcessing)
                     return string.Empty;
@@ -242,7 +237,7 @@ namespace PelriRia.TablesMaster.Engine
                         buf.Append(string.Format(PelriRia.Properties.Resources.ResultNewSheet, 1));
 
                     buf.Append(Environment.NewLine);
-                    buf.Append(strWB);
+                    buf.Append(placeName);
                     buf.Append(Environment.NewLine);
 
                     break;
@@ -253,7 +248,7 @@ namespace PelriRia.TablesMaster.Engine
                         buf.Append(string.Format(PelriRia.Properties.Resources.ResultNewBook, 1));
 
                     buf.Append(Environment.NewLine);
-                    buf.Append(strWB);
+                    buf.Append(placeName);
                     buf.Append(Environment.NewLine);
 
                     break;
