@@ -153,8 +153,8 @@ namespace PelriRia.TablesMaster.Design
         /// the path actually taken.
         /// </summary>
         private int step = 1;
-        private bool first_init2 = true;
-        private bool first_init1 = true;
+        private bool first_init_join_table1 = true;
+        private bool first_init_table1 = true;
 		private PelriRia.TablesMaster.Controls.RangeBox rangeTable1;
 		private PelriRia.TablesMaster.Controls.RangeBox rangeTable11;
 		private PelriRia.TablesMaster.Controls.RangeBox rangeTable2;
@@ -186,7 +186,7 @@ namespace PelriRia.TablesMaster.Design
 			this.aboutProgramToolStripMenuItem.Image = null;
 			this.registrationToolStripMenuItem.Image = new Tools.MultiIcon(Resources.RegisterIcon).BuildIcon(1).ToBitmap();
 			this.licenseAgreementToolStripMenuItem.Image = new Tools.MultiIcon(Resources.LicenseIcon).BuildIcon(1).ToBitmap();
-			this.internetHomepageToolStripMenuItem.Image = new Tools.MultiIcon(Resources.InetPageIcon).BuildIcon(1).ToBitmap(); ;
+			this.internetHomepageToolStripMenuItem.Image = new Tools.MultiIcon(Resources.InetPageIcon).BuildIcon(1).ToBitmap();
 			this.enToolStripMenuItem.Image = this.ruToolStripMenuItem.Image = new Tools.MultiIcon(Resources.LangIcon).BuildIcon(1).ToBitmap();
 			if (Connect.is_registered())
 				this.registrationToolStripMenuItem.Visible = false;
@@ -255,7 +255,7 @@ namespace PelriRia.TablesMaster.Design
 						rangebox.SetRange(sel_range);
 					}
 				} 
-			} catch (Exception ex) { string errmsg = ex.Message; }
+			} catch (Exception) { }
 		}
 
 		/// <summary>
@@ -545,48 +545,50 @@ namespace PelriRia.TablesMaster.Design
 			switch (chosed)
 			{
 				case wizardcase.TRANSFORM:
-					placement place = get_placement();
 					op = new Transform();
-					parameters = new TransformParams();
+					TransformParams transform_params = new TransformParams();
+					parameters = transform_params;
 					int[] cols = this.columnsTransform.get_result();
-					(parameters as TransformParams).Columns = cols;
-					(parameters as TransformParams).UseValues = this.use_values;
+					transform_params.Columns = cols;
+					transform_params.UseValues = this.use_values;
 					// With one contiguous run the merged column goes where the run begins. With
 					// several runs the user picks which run start to use from cmbColumnList.
 					if (!test_columns(cols))
-						(parameters as TransformParams).InsertPosition = cols[0];
+						transform_params.InsertPosition = cols[0];
 					else
-						(parameters as TransformParams).InsertPosition = Convert.ToInt32(this.cmbColumnList.SelectedValue);
+						transform_params.InsertPosition = Convert.ToInt32(this.cmbColumnList.SelectedValue);
 					break;
 				case wizardcase.JOIN:
 					op = new Join();
-					parameters = new JoinParams();
-					(parameters as JoinParams).Header1 = rangeTable11.FirstRow;
-					(parameters as JoinParams).Header2 = rangeTable2.FirstRow;
-					(parameters as JoinParams).Table2 = rangeTable2.Range;
-					(parameters as JoinParams).MatchTable1 = radioIntersectionMatched1All2.Checked || radioIntersecionMatchedAll.Checked;
-					(parameters as JoinParams).MatchTable2 = radioIntersectionAll1Matched2.Checked || radioIntersecionMatchedAll.Checked;
-					(parameters as JoinParams).SetColumns(filterJoin.GetCollection().Count);
+					JoinParams join_params = new JoinParams();
+					parameters = join_params;
+					join_params.Header1 = rangeTable11.FirstRow;
+					join_params.Header2 = rangeTable2.FirstRow;
+					join_params.Table2 = rangeTable2.Range;
+					join_params.MatchTable1 = radioIntersectionMatched1All2.Checked || radioIntersecionMatchedAll.Checked;
+					join_params.MatchTable2 = radioIntersectionAll1Matched2.Checked || radioIntersecionMatchedAll.Checked;
+					join_params.SetColumns(filterJoin.GetCollection().Count);
 					int j = 0;
 					foreach (Control ctrl in filterJoin.GetCollection())
 					{
 						ViewFilterExpression filter = ctrl as ViewFilterExpression;
-						(parameters as JoinParams).Columns.table1[j] = filter.comboTable1.SelectedIndex + 1;
-						(parameters as JoinParams).Columns.table2[j] = filter.comboTable2.SelectedIndex + 1;
+						join_params.Columns.table1[j] = filter.comboTable1.SelectedIndex + 1;
+						join_params.Columns.table2[j] = filter.comboTable2.SelectedIndex + 1;
 						j++;
 					}
-					(parameters as JoinParams).ColumnsTable1 = this.columnsJoin1.get_result();
-					(parameters as JoinParams).ColumnsTable2 = this.columnsJoin2.get_result();
+					join_params.ColumnsTable1 = this.columnsJoin1.get_result();
+					join_params.ColumnsTable2 = this.columnsJoin2.get_result();
 				break;
 				case wizardcase.SPLIT:
 					op = new Split();
-					parameters = new SplitParams();
-					(parameters as SplitParams).Method = radioSplitCol.Checked ? SplitParams.process_method.SPLIT_COLUMNS : SplitParams.process_method.SPLIT_ROWS;
-					(parameters as SplitParams).Header = rangeTable1.FirstRow;
-					(parameters as SplitParams).KeepHeader = this.chkKeepHeader.Checked;
-					(parameters as SplitParams).Rows = this.radioSplitRows.Checked ? Convert.ToInt32(this.txtRowsCount.Text) : 0;
-					(parameters as SplitParams).Column = this.radioSplitCol.Checked ? this.columnsSplit.get_result() : null;
-					(parameters as SplitParams).NamedPages = this.chkUniqueSheetList.Checked;
+					SplitParams split_params = new SplitParams();
+					parameters = split_params;
+					split_params.Method = radioSplitCol.Checked ? SplitParams.process_method.SPLIT_COLUMNS : SplitParams.process_method.SPLIT_ROWS;
+					split_params.Header = rangeTable1.FirstRow;
+					split_params.KeepHeader = this.chkKeepHeader.Checked;
+					split_params.Rows = this.radioSplitRows.Checked ? Convert.ToInt32(this.txtRowsCount.Text) : 0;
+					split_params.Column = this.radioSplitCol.Checked ? this.columnsSplit.get_result() : null;
+					split_params.NamedPages = this.chkUniqueSheetList.Checked;
 					break;
 			}
 			processing = true;
@@ -594,7 +596,7 @@ namespace PelriRia.TablesMaster.Design
 			Connect.StopProcessing = false;
 			// Join takes its first table from rangeTable11, while transform and split use
 			// rangeTable1.
-			result_wizard = op.run(chosed == wizardcase.JOIN ? (Excel.Range)rangeTable11.Range : (Excel.Range)rangeTable1.Range, bar, this.get_placement(), parameters);
+			result_wizard = op.run(chosed == wizardcase.JOIN ? rangeTable11.Range : rangeTable1.Range, bar, this.get_placement(), parameters);
 			// After a cancel the user chooses whether to keep the partial result, and No undoes
 			// the operation.
 			if (Connect.StopProcessing && MessageBox.Show(Resources.CancelAction, Resources.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
@@ -839,10 +841,10 @@ namespace PelriRia.TablesMaster.Design
 				wizard.NextEnabled = true;
 				// The first table is seeded from the selection only once, so going back and
 				// forward keeps what the user entered.
-				if (first_init2)
+				if (first_init_join_table1)
 				{
 					init_range(rangeTable11);
-					first_init2 = false;
+					first_init_join_table1 = false;
 				}
 			};
 			joinPage1.ShowFromBack += delegate(object a, EventArgs b) 
@@ -2037,10 +2039,10 @@ namespace PelriRia.TablesMaster.Design
 			};
 			wizardPage2.ShowFromNext += delegate(object a, EventArgs b) 
 			{
-				if (first_init1)
+				if (first_init_table1)
 				{
 					init_range(rangeTable1);
-					first_init1 = false;
+					first_init_table1 = false;
 				}
 				// Next is allowed only for a non-null, non-empty range.
 				wizard.NextEnabled = test_range(rangeTable1.Range);
@@ -2140,8 +2142,7 @@ namespace PelriRia.TablesMaster.Design
 		}
 		private void set_info(wizardcase choise, bool reset)
 		{
-			wizardcase tmpchoise;
-			switch (tmpchoise = choise)
+			switch (choise)
 			{
 				case wizardcase.TRANSFORM:
 					this.lblDescription.Text = Resources.DescTransform;
@@ -2193,11 +2194,10 @@ namespace PelriRia.TablesMaster.Design
 				} else
 				{
 					UserSettings settings = Connect.get_settings();
-					wizardcase check = this.get_choise();
 					// choise is kept so that returning to this page can re-check the option it was
 					// left with.
-					choise = check;
-					switch(check)
+					choise = this.get_choise();
+					switch(choise)
 					{
 					case wizardcase.TRANSFORM:
 						max_steps = 4 + (settings.NeedPreprocessPage ? 1 : 0);
