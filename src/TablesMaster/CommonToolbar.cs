@@ -79,13 +79,12 @@ namespace PelriRia.TablesMaster
 			// localized resources when it is built.
 			System.Threading.Thread.CurrentThread.CurrentUICulture = settings.Culture;
 			frmWizard wizard = new frmWizard();
-			Form w = wizard;
 
 			// ShowDialog blocks until the wizard closes, so the returned form is always one that
 			// has already been closed.
 			wizard.ShowDialog();
 
-			return w;
+			return wizard;
 		}
 
         /// <summary> Открывает домащнюю страницу продукта.

@@ -39,12 +39,11 @@ namespace PelriRia.TablesMaster {
 				return true;
 			} else {
 				Connect.get_application();
-				int row = 0;
 				m_culture = new CultureInfo("en");
 				m_window_left = 0;
 				m_window_top = 0;
-				// Row starts at 0 and is pre-incremented, so the first-run row index is 1.
-				m_window_row_idx = ++row;
+				// The first-run row index is 1.
+				m_window_row_idx = 1;
 				m_window_position = Office.MsoBarPosition.msoBarTop;
 				m_window_visible = true;
 				m_need_preprocess_window = true;

@@ -298,7 +298,7 @@ namespace PelriRia.TablesMaster.Controls
 
 		#region evs
 
-            private void RangeBigBox_Load(object sender, System.EventArgs e)
+            private void RangeBox_Load(object sender, System.EventArgs e)
             {
                 if(!this.DesignMode)
                 {
@@ -347,7 +347,7 @@ namespace PelriRia.TablesMaster.Controls
                         range = rng;
                         errorProvider.SetError(txtRange, String.Empty);
 
-                        cmbSheets.Text = ((Excel.Worksheet)range.Worksheet).Name;
+                        cmbSheets.Text = range.Worksheet.Name;
                         txtRange.Text = ExcelHelper.get_addr(range.Areas[1]);
                         check_changed(oldRange);
 
@@ -385,7 +385,7 @@ namespace PelriRia.TablesMaster.Controls
 				sheet=book.Worksheets[cmbSheets.Text] as Excel.Worksheet;
 				// Picking a sheet defaults the range to the first area of its used range. Excel
 				// collections are 1-based.
-				range=sheet.UsedRange.Areas[1] as Excel.Range;
+				range=sheet.UsedRange.Areas[1];
 				txtRange.Text=ExcelHelper.get_addr(range);
 				
 				check_changed(oldRange);
@@ -513,7 +513,7 @@ namespace PelriRia.TablesMaster.Controls
 			this.Controls.Add(this.txtRange);
 			this.Controls.Add(this.btnChoose);
 			this.Name = "RangeBox";
-			this.Load += new System.EventHandler(this.RangeBigBox_Load);
+			this.Load += new System.EventHandler(this.RangeBox_Load);
 			((System.ComponentModel.ISupportInitialize)(this.errorProvider)).EndInit();
 			this.ResumeLayout(false);
 			this.PerformLayout();
