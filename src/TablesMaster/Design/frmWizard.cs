@@ -1997,7 +1997,8 @@ namespace PelriRia.TablesMaster.Design
 					object first = ((Excel.Range)range.Cells[1, col]).Value2;
 					if (first == null || !usefirstrow)
 					{
-						str = string.Format(Resources.ColumnsBoxFmtString, Connect.get_application().ReferenceStyle == Excel.XlReferenceStyle.xlA1 ? ExcelHelper.GetName(range.Column + col - 1) : (range.Column + col - 1).ToString());
+						int colndx = range.Column + col - 1;
+						str = string.Format(Resources.ColumnsBoxFmtString, Connect.get_application().ReferenceStyle == Excel.XlReferenceStyle.xlA1 ? ExcelHelper.GetName(colndx) : colndx.ToString());
 					} else if (first.GetType() == typeof(string))
 					{
 						str = first.ToString();

@@ -11,6 +11,18 @@ namespace PelriRia.TablesMaster.Engine {
 		public abstract string get_name();
 
 		/// <summary>
+		/// Runs work with screen updating off, and turns it back on even if work throws.
+		/// </summary>
+		protected static string with_screen_off(Func<string> work) {
+			ExcelHelper.update_screen(false);
+			try {
+				return work();
+			} finally {
+				ExcelHelper.update_screen(true);
+			}
+		}
+
+		/// <summary>
 		/// Each char is truncated to its low byte, so characters above 255 lose their high byte
 		/// before hashing.
 		/// </summary>

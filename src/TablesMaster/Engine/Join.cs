@@ -209,15 +209,7 @@ namespace PelriRia.TablesMaster.Engine
         public override string run(Excel.Range range, ProgressBar progress, placement place, ActionParams p)
         {
             JoinParams param = (JoinParams)p;
-            ExcelHelper.update_screen(false);
-            try
-            {
-                return join(progress, range, param.Header1, param.Table2, param.Header2, param.Columns, param.MatchTable1, param.MatchTable2, param.ColumnsTable1, param.ColumnsTable2, place);
-            }
-            finally
-            {
-                ExcelHelper.update_screen(true);
-            }
+            return with_screen_off(() => join(progress, range, param.Header1, param.Table2, param.Header2, param.Columns, param.MatchTable1, param.MatchTable2, param.ColumnsTable1, param.ColumnsTable2, place));
         }
 
         public override string get_name()

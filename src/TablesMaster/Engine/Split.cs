@@ -440,15 +440,7 @@ namespace PelriRia.TablesMaster.Engine
 
             // Screen updating is turned off during the split and turned back on afterwards, even
             // when the split throws.
-            ExcelHelper.update_screen(false);
-            try
-            {
-                return split(progress, range, param.Column, param.Rows, param.Method, param.Header, param.KeepHeader, place, param.NamedPages);
-            }
-            finally
-            {
-                ExcelHelper.update_screen(true);
-            }
+            return with_screen_off(() => split(progress, range, param.Column, param.Rows, param.Method, param.Header, param.KeepHeader, place, param.NamedPages));
         }
 
         public override void undo()

@@ -27,15 +27,7 @@ namespace PelriRia.TablesMaster.Engine
             TransformParams tp = (TransformParams)p;
             // Screen updating is off during the copy and comes back on once transform returns or
             // throws. A cancel also returns normally, with an empty string.
-            Utils.ExcelHelper.update_screen(false);
-            try
-            {
-                return transform(progress, place, range, tp.Columns, tp.InsertPosition, !tp.UseValues);
-            }
-            finally
-            {
-                Utils.ExcelHelper.update_screen(true);
-            }
+            return with_screen_off(() => transform(progress, place, range, tp.Columns, tp.InsertPosition, !tp.UseValues));
         }
 
         /// <summary>
